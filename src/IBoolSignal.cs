@@ -1,0 +1,5 @@
+public interface IBoolSignal
+{
+    bool getBoolSignal();
+    void resetBoolSignal();
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public interface IGameObjectSignal
+{
+    GameObject getGameObjectSignal();
+    void resetGameObjectSignal();
+}
