@@ -67,7 +67,8 @@ public class OverlapToSwapObjects : MonoBehaviour {
 		} else if (bidirectional && inputObj == objectB) {
 			other = objectA;
 		}
-		if (other != null) {
+		// An object swapped in stays until its overlap ends, so the swap is not undone next frame.
+		if (other != null && !recentlySwappedObjects.Contains (inputObj)) {
 			Transform inputT = inputObj.transform;
 			Transform otherT = other.transform;
 
@@ -94,12 +95,12 @@ public class OverlapToSwapObjects : MonoBehaviour {
 			if (replaceWithObject) {
 				other.SetActive (true);
 				inputObj.SetActive (false);
-
-				recentlySwappedObjects.Add (other);
 			} else {
 				inputT.position = otherS.position;
 				inputT.rotation = otherS.rotation;
 			}
+
+			recentlySwappedObjects.Add (other);
 		}
 	}
 
