@@ -66,6 +66,8 @@ public class LevelManager : MonoBehaviour {
 	}
 
 	public void EnterLevel(int levelNum) {
+		// Level.Start sets Level.current; that is the level being left.
+		currentLevel = Level.current;
 		if (currentLevel != null) {
 			ExitLevel (currentLevel);
 		}
