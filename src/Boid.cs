@@ -216,8 +216,8 @@ public class Boid : MonoBehaviour
             velocity = velocity.normalized * maxSpeed;
         }
 
-        // apply velocity to position (again, a rate of change)
-        transform.Translate(velocity * Time.deltaTime);
+        // apply velocity to position (again, a rate of change), in world axes like velocity
+        transform.position += velocity * Time.deltaTime;
         acceleration = Vector3.zero;
 
         // cache for other flock members
