@@ -21,6 +21,7 @@ public class ActivateAnon : MonoBehaviour
 		{
 			if (!onlySetOnce || !didSet)
 				target.SetActive(resultingState);
+			didSet = true;
 		}
 	}
 
@@ -30,6 +31,7 @@ public class ActivateAnon : MonoBehaviour
 		{
 			if (!onlySetOnce || !didUnset)
 				target.SetActive(!resultingState);
+			didUnset = true;
 		}
 	}
 
