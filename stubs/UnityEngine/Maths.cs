@@ -239,8 +239,6 @@ namespace UnityEngine
         public static Color green => new Color(0, 1, 0);
         public static Color white => new Color(1, 1, 1);
         public static Color gray => new Color(0.5f, 0.5f, 0.5f);
-
-        public override string ToString() => $"RGBA({r:F3}, {g:F3}, {b:F3}, {a:F3})";
     }
 
     public static class ColorUtility

@@ -113,9 +113,9 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field)]
     public class TooltipAttribute : Attribute
     {
-        public readonly string tooltip;
-
-        public TooltipAttribute(string tooltip) => this.tooltip = tooltip;
+        public TooltipAttribute(string tooltip)
+        {
+        }
     }
 
     public static class Debug
