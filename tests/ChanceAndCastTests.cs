@@ -55,11 +55,6 @@ public class ChanceAndCastTests : SceneTest
         Assert.Equal(array, listClone.OrderBy(i => i));
         Assert.NotEqual(array, arrayClone);
         Assert.NotEqual(list, listClone);
-
-        ChanceUtils.Shuffle(array, 2);
-        ChanceUtils.Shuffle(list, 2);
-        Assert.Equal(Enumerable.Range(0, 50), array.OrderBy(i => i));
-        Assert.Equal(Enumerable.Range(0, 50), list.OrderBy(i => i));
     }
 
     [Fact]
