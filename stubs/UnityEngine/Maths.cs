@@ -144,12 +144,12 @@ namespace UnityEngine
         public static Quaternion RotateTowards(Quaternion from, Quaternion to, float maxDegreesDelta)
         {
             var d = Dot(from, to);
-            var angle = Math.Acos(Math.Min(Math.Abs(d), 1)) * 2 * Mathf.Rad2Deg;
+            var half = Math.Acos(Math.Min(Math.Abs(d), 1));
+            var angle = half * 2 * Mathf.Rad2Deg;
             if (angle <= maxDegreesDelta)
                 return to;
             // Spherical interpolation by the share of the angle that may be turned.
             var t = maxDegreesDelta / angle;
-            var half = Math.Acos(Math.Min(Math.Abs(d), 1));
             var wa = (float)(Math.Sin((1 - t) * half) / Math.Sin(half));
             var wb = (float)(Math.Sin(t * half) / Math.Sin(half));
             return Blend(from, wa, to, d < 0 ? -wb : wb);
