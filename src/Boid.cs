@@ -139,7 +139,6 @@ public class Boid : MonoBehaviour
         {
             cohesion /= neighboursInCohesionRange;
             cohesion = seek(cohesion);
-            cohesion = cohesion.normalized * maxSpeed - velocity;
             cohesion = Vector3.ClampMagnitude(cohesion, maxSteerDelta);
         }
         // avoid boundary of the cage.
@@ -189,7 +188,7 @@ public class Boid : MonoBehaviour
         else
         { // avoid the walls
 
-            applyForce(0.1f * (separation * separationWeight) + (alignment * alignmentWeight) + (cohesion * cohesionWeight));
+            applyForce(0.1f * ((separation * separationWeight) + (alignment * alignmentWeight) + (cohesion * cohesionWeight)));
             wallAvoidDir = wallAvoidDir.normalized * maxSpeed - velocity;
             // Wall steering may reach 1.75 times the normal limit, e.g. 52.5 with the default
             // maxSteerDelta of 30.

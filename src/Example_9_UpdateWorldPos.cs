@@ -10,8 +10,7 @@ public class Example_9_UpdateWorldPos : MonoBehaviour {
 
 	void Start () 
 	{
-		// The position is written only here, so the shader keeps the start position; Update only
-		// refreshes GI.
+		// The position is written here and again each Update, so the shader follows the object.
 		mRenderer = GetComponent<Renderer>();
 
 		if(mRenderer != null)
@@ -29,6 +28,8 @@ public class Example_9_UpdateWorldPos : MonoBehaviour {
 	void Update()
 	{
 		// Update world position of the object 
+		if(mat != null)
+			mat.SetVector("_V_WIRE_ObjectWorldPos", transform.position);
 		DynamicGI.UpdateMaterials (mRenderer);
 	}
 

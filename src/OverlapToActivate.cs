@@ -115,6 +115,9 @@ public class OverlapToActivate : MonoBehaviour {
 					FinishCountingDownToReact ();
 				}
 			}
+		}else if (reactionState == ReactionState.WaitingToMeetRequirements) {
+			// The hold was broken off: the next overlap starts it again from the full time.
+			reactionState = ReactionState.WaitingForInput;
 		}else if (reactionState == ReactionState.CountingDownToReact) {
 			countdown -= Time.deltaTime;
 			if (countdown <= 0) {

@@ -51,6 +51,8 @@ public class ParticleGrid3D : MonoBehaviour {
 					p.position = new Vector3(x * cellSpacing.x, y * cellSpacing.y, z * cellSpacing.z) + offset;
 					p.startColor = color;
 					p.startSize = particleSize;
+					// The grid stays: a particle with no remaining lifetime is removed by the system.
+					p.remainingLifetime = float.MaxValue;
 
 					particles [index] = p;
 					index++;

@@ -49,7 +49,7 @@ public class PersonalTransformHistory : MonoBehaviour {
 	}
 
 	public void OnDisable() {
-		if (resetOnDisable) {
+		if (resetOnDisable && history.Count > 0) {
 			// The first snapshot is kept aside and added back after clearing, so later resets
 			// still have a start entry.
 			TransformSnapshot s = history [0];

@@ -23,11 +23,13 @@ public class TurretFace : MonoBehaviour, IBoolSignal, IGameObjectSignal
     {
         if (castForNewTargets)
         {
-            // With holdTargetUntilExit off, the nearest target is picked again every frame.
+            // With holdTargetUntilExit off, the nearest target is picked again every frame; its last
+            // position is reset only when it is a new one, so its velocity still gives a lead.
             if (!holdTargetUntilExit || target == null)
             {
+                GameObject previous = target;
                 target = getNearestTarget();
-                if (target != null)
+                if (target != null && target != previous)
                 {
                     targetLastPos = target.transform.position;
                     lastPosTime = Time.time;

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using UnityEngine;
@@ -40,6 +41,17 @@ public class MotionTests : SceneTest
             minX = Math.Min(minX, stray.transform.position.x);
         }
         Assert.InRange(minX, -5, 5);
+    }
+
+    [Fact]
+    public void BoidCohesionSteersTowardTheNeighbourCentre()
+    {
+        var boid = Make<Boid>(Vector3.zero, b => b.separationWeight = b.alignmentWeight = 0);
+        var other = Make<Boid>(new Vector3(19, 0, 0), b => b.cachedPos = new Vector3(19, 0, 0));
+        boid.velocity = new Vector3(0, 0, 2);
+
+        boid.flock(new List<Boid> { boid, other }, new Bounds(Vector3.zero, Vector3.one * 100));
+        Near(new Vector3(2, 0, -2), boid.acceleration);
     }
 
     [Fact]

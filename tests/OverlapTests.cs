@@ -57,6 +57,23 @@ public class OverlapTests : SceneTest
     }
 
     [Fact]
+    public void OverlapToActivateStartsTheHoldAgainAfterABrokenTouch()
+    {
+        var (door, box) = DoorZone(0, Type.AssignStateOnOverlap, true, false, hold: 0.25f);
+        Play(1);
+
+        box.transform.position = Vector3.zero;
+        Play(3);
+        box.transform.position = new Vector3(0, 10, 0);
+        Play(2);
+        box.transform.position = Vector3.zero;
+        Play(4);
+        Assert.False(door.activeSelf);
+        Play(1);
+        Assert.True(door.activeSelf);
+    }
+
+    [Fact]
     public void OverlapToResetTransformPutsBackWhatTouchesIt()
     {
         var player = Make<PersonalTransformHistory>(new Vector3(10, 0, 0)).gameObject;
@@ -144,9 +161,10 @@ public class OverlapTests : SceneTest
     [Fact]
     public void TurretFaceTracksTheNearestTargetInRangeAndMask()
     {
-        TurretFace Turret(float x, int mask, float leading = 0, float speed = 90) =>
+        TurretFace Turret(float x, int mask, float leading = 0, float speed = 90, bool hold = true) =>
             Make<TurretFace>(new Vector3(x, 0, 0), t =>
             {
+                t.holdTargetUntilExit = hold;
                 t.layerMask = mask;
                 t.castRadiusMax = 20;
                 t.rotateSpeed = speed;
@@ -167,6 +185,7 @@ public class OverlapTests : SceneTest
         runner.AddComponent<Collider>();
         runner.layer = 8;
         var leader = Turret(1000, 1 << 8, leading: 0.5f, speed: 10000);
+        var repicker = Turret(1000, 1 << 8, leading: 0.5f, speed: 10000, hold: false);
 
         Play(3);
         Assert.True(turret.getBoolSignal());
@@ -176,6 +195,7 @@ public class OverlapTests : SceneTest
         Assert.False(blind.getBoolSignal());
         var aim = runner.transform.position + new Vector3(5, 0, 0) - leader.transform.position;
         Near(aim.normalized, leader.transform.forward);
+        Near(aim.normalized, repicker.transform.forward);
 
         near.transform.position = new Vector3(30, 0, 0);
         Play(1);

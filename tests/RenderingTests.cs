@@ -5,7 +5,7 @@ using Xunit;
 public class RenderingTests : SceneTest
 {
     [Fact]
-    public void UpdateWorldPosHandsTheStartPositionToItsOwnMaterial()
+    public void UpdateWorldPosHandsItsPositionToItsOwnMaterialEachFrame()
     {
         var go = new GameObject("Wire");
         go.SetActive(false);
@@ -17,6 +17,9 @@ public class RenderingTests : SceneTest
         Play(3);
 
         Near(new Vector3(1, 2, 3), renderer.material.GetVector("_V_WIRE_ObjectWorldPos"));
+        go.transform.position = new Vector3(4, 5, 6);
+        Play(1);
+        Near(new Vector3(4, 5, 6), renderer.material.GetVector("_V_WIRE_ObjectWorldPos"));
     }
 
     [Fact]

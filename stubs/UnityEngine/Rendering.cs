@@ -52,9 +52,18 @@ namespace UnityEngine
             public Vector3 position;
             public Color startColor;
             public float startSize;
+            public float remainingLifetime;
         }
 
         public void SetParticles(Particle[] particles, int size) => this.particles = particles.Take(size).ToArray();
+
+        /// <summary>Each frame the particles age by deltaTime, and those with no lifetime left are gone.</summary>
+        void Update()
+        {
+            for (var i = 0; i < particles.Length; i++)
+                particles[i].remainingLifetime -= Time.deltaTime;
+            particles = particles.Where(p => p.remainingLifetime > 0).ToArray();
+        }
 
         public int GetParticles(Particle[] particles)
         {
