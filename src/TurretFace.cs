@@ -39,7 +39,7 @@ public class TurretFace : MonoBehaviour, IBoolSignal, IGameObjectSignal
 
         if (target != null)
         {
-			Vector3 meshPos = target.transform.position;
+			Vector3 targetPos = target.transform.position;
 			Vector3 targetVelocity = Vector3.zero;
             // On the frame a target is first picked, lastPosTime equals Time.time, so no lead is
             // applied and division by zero is avoided.
@@ -47,17 +47,17 @@ public class TurretFace : MonoBehaviour, IBoolSignal, IGameObjectSignal
             {
 				// Velocity comes from one frame's movement. For example, 1 unit in 0.02 s gives 50
 				// units/s, and with leading 0.075 the aim point is 3.75 units ahead.
-				targetVelocity = (meshPos - targetLastPos) / (Time.time - lastPosTime);
+				targetVelocity = (targetPos - targetLastPos) / (Time.time - lastPosTime);
             }
 
-            turnToTarget(meshPos + targetVelocity * leading);
+            turnToTarget(targetPos + targetVelocity * leading);
 
-            targetLastPos = meshPos;
+            targetLastPos = targetPos;
             lastPosTime = Time.time;
 
             // Stays false, and so drops the target, unless a ray hits the target's collider within
             // castRadiusMax. A target without a Collider is dropped every frame.
-            bool resetTarget = false;
+            bool keepTarget = false;
 			Collider c = target.GetComponent<Collider>();
             if (c)
             {
@@ -69,11 +69,11 @@ public class TurretFace : MonoBehaviour, IBoolSignal, IGameObjectSignal
                     && hitInfo.distance < castRadiusMax
                 )
                 {
-                    resetTarget = true;
+                    keepTarget = true;
                 }
             }
 
-            if (!resetTarget)
+            if (!keepTarget)
             {
                 target = null;
             }
