@@ -43,7 +43,6 @@ public class LevelManager : MonoBehaviour {
 						css.Compose ();
 					}
 
-					levels = new string[css.strings.Length];
 					levels = (string [])css.strings.Clone ();
 					break;
 				}
